@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine . UI ;
+
+[System.Serializable]
+public class saveexample : MonoBehaviour {
+
+  public InputField _inputField;
+	public Text _outputText;
+
+  public string savedString;
+
+  // Use this for initialization
+  public void Start () {
+  }
+
+  public void saveGame() {
+  }
+}
