@@ -86,7 +86,7 @@ public class CheckpointSystem : MonoBehaviour {
 			raceTimer_ms = 0.000f;
 		}
 		
-		raceTimer_s += Time.deltaTime/2;
+		raceTimer_s += Time.deltaTime / Time.timeScale;
 		if (raceTimer_s >= 60) {
 			raceTimer_s = 0;
 			raceTimer_m++;

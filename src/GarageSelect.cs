@@ -461,7 +461,7 @@ public class GarageSelect : MonoBehaviour
                 // GPG Achiv
                 if (Social.localUser.authenticated)
                 {
-                    _GPG.AddAchievement("ACHIEVEMENT_BUY_FIRST_CAR_ID");
+                    _GPG.AddAchievement("ACHIEVEMENT_ID_READY_TO_START");
                 }
             }
 
@@ -479,7 +479,7 @@ public class GarageSelect : MonoBehaviour
                 // Eight means every car slot 0 to 7 is owned.
                 if (achievOpenCarsStat >= 8)
                 {
-                    _GPG.AddAchievement("ACHIEVEMENT_OWN_ALL_CARS_ID");
+                    _GPG.AddAchievement("ACHIEVEMENT_ID_GOOD_PURCHASE");
                 }
             }
 

@@ -130,6 +130,7 @@ public class MainMenu : MonoBehaviour
     void Start()
     {
         SaveAndLoad.LoadGame();
+        new MyIAPManager();
 
         //-------------
         Color col = BlackMaskImg.color;

@@ -33,7 +33,8 @@ public class carContainer : MonoBehaviour {
 		Car.transform.parent = transform;
 		Car.transform.position = startPoint.position;
 		simpleCarController c = Car.GetComponent<simpleCarController>();
-		// Passes the start point on to the car controller.
+		// Passes the start point and the joystick on to the car controller.
 		c.startPoint = startPoint;
+		c.moveJoy = moveJoy;
 	}
 }

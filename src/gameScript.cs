@@ -675,8 +675,7 @@ public class gameScript : MonoBehaviour {
 		//Achiv_completeAutumnCup
 		if(!App.Achiv_completeAutumnCup){
 			int _levelCounter = 0;
-			// Each cup counts a fixed range of five level indices; the autumn and desert ranges
-			// share index 4.
+			// Each cup counts a fixed range of five level indices: 0-4, 5-9 and 10-14.
 			for(int i = 0; i < 5; i++){
 				if(App.completedLevel[i]){
 					_levelCounter++;
@@ -713,7 +712,7 @@ public class gameScript : MonoBehaviour {
 		//Achiv_completeDesertCup
 		if(!App.Achiv_completeDesertCup){
 			int _levelCounter = 0;
-			for(int i = 4; i < 9; i++){
+			for(int i = 5; i < 10; i++){
 				if(App.completedLevel[i]){
 					_levelCounter++;
 				}
@@ -731,7 +730,7 @@ public class gameScript : MonoBehaviour {
 		//Achiv_completeStarDesertCup
 		if(!App.Achiv_completeStarDesertCup){
 			int _levelCounter = 0;
-			for(int i = 4; i < 9; i++){
+			for(int i = 5; i < 10; i++){
 				if(App.gotStarForLevel[i]){
 					_levelCounter++;
 				}
@@ -749,7 +748,7 @@ public class gameScript : MonoBehaviour {
 		//Achiv_completeWinterCup
 		if(!App.Achiv_completeWinterCup){
 			int _levelCounter = 0;
-			for(int i = 9; i < 14; i++){
+			for(int i = 10; i < 15; i++){
 				if(App.completedLevel[i]){
 					_levelCounter++;
 				}
@@ -767,7 +766,7 @@ public class gameScript : MonoBehaviour {
 		//Achiv_completeStarWinterCup
 		if(!App.Achiv_completeStarWinterCup){
 			int _levelCounter = 0;
-			for(int i = 9; i < 14; i++){
+			for(int i = 10; i < 15; i++){
 				if(App.gotStarForLevel[i]){
 					_levelCounter++;
 				}
@@ -800,7 +799,7 @@ public class gameScript : MonoBehaviour {
 		// When the SDK is not ready, Init calls this method again as its callback to share once it
 		// is initialised.
 		if(FB.IsInitialized){
-			string _title = Localizations.getTranslation("I Set New Record In Hill Riders Off - road!");
+			string _title = Localizations.getTranslation("I Set New Record In Hill Riders Off-road!");
 			string _text = "Can you beat " + finishedTimeM.ToString("00") + ":" + Mathf.FloorToInt (finishedTimeS).ToString("D2") + "." + finishedTimeMS.ToString("000") + " On " + Localizations.getTranslation(levelName) + " Race Track?";
 
 			// Range with ints excludes the upper bound, so 1 to 6 pick one of the six pictures.

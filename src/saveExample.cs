@@ -14,5 +14,7 @@ public class saveexample : MonoBehaviour {
   }
 
   public void saveGame() {
+    savedString = _inputField.text;
+    _outputText.text = savedString;
   }
 }

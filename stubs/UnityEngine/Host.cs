@@ -95,17 +95,23 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.time += Time.deltaTime;
+            StartPending();
+            foreach (var b in Behaviours()) Call(b, "FixedUpdate");
+            foreach (var body in Live().SelectMany(g => g.GetComponents<Rigidbody>()).ToList()) body.Step(Time.deltaTime);
+            foreach (var b in Behaviours()) Call(b, "Update");
+            foreach (var r in routines.ToList()) Step(r);
+            EndOfFrame();
+        }
+
+        /// <summary>Runs Start for every active script not yet started, as a frame does before input is handled.</summary>
+        public static void StartPending()
+        {
             foreach (var b in Behaviours())
             {
                 if (b.started || b.destroyed) continue;
                 b.started = true;
                 if (Call(b, "Start") is IEnumerator routine) StartCoroutine(b, routine);
             }
-            foreach (var b in Behaviours()) Call(b, "FixedUpdate");
-            foreach (var body in Live().SelectMany(g => g.GetComponents<Rigidbody>()).ToList()) body.Step(Time.deltaTime);
-            foreach (var b in Behaviours()) Call(b, "Update");
-            foreach (var r in routines.ToList()) Step(r);
-            EndOfFrame();
         }
 
         static void EndOfFrame()
@@ -139,8 +145,11 @@ namespace UnityEngine
                 Call(b, enter ? "OnTriggerEnter" : "OnTriggerExit", other);
         }
 
+        /// <summary>Every object in the scene, active or not, oldest first.</summary>
+        public static IEnumerable<GameObject> All() => sceneObjects.Where(g => !g.destroyed).ToList();
+
         /// <summary>Active objects in the scene, oldest first.</summary>
-        public static IEnumerable<GameObject> Live() => sceneObjects.Where(g => !g.destroyed && g.activeInHierarchy).ToList();
+        public static IEnumerable<GameObject> Live() => All().Where(g => g.activeInHierarchy).ToList();
 
         static List<MonoBehaviour> Behaviours() =>
             Live().SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled && b.awoken).ToList();
