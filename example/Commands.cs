@@ -108,7 +108,8 @@ public static class Commands
         }
         var target = Find(name);
         if (target == null) return;
-        string state = name + ": " + (target.activeInHierarchy ? "active" : "inactive") + " at " + target.transform.position;
+        string state = name + ": " + (target.activeInHierarchy ? "active" : "inactive") + " at " + target.transform.position
+            + ", rotation " + target.transform.eulerAngles;
         var text = target.GetComponent<Text>();
         if (text != null) state += ", text \"" + text.text + "\"" + (text.enabled ? "" : " (disabled)");
         var toggle = target.GetComponent<Toggle>();

@@ -23,7 +23,7 @@ namespace UnityEngine.Purchasing
     {
         internal Product(string id, ProductType type)
         {
-            metadata = new ProductMetadata { localizedTitle = id, localizedDescription = type + " product " + id, localizedPriceString = "" };
+            metadata = new ProductMetadata { localizedTitle = id, localizedDescription = type + " product " + id, localizedPriceString = "n/a" };
         }
 
         public ProductMetadata metadata { get; }

@@ -20,6 +20,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static bool buildingAsset;
+        static int frameCount;
 
         public static string activeScene { get; private set; } = "";
 
@@ -30,6 +31,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator body;
+            public int startFrame;
         }
 
         public static void RegisterScene(string name, Action builder) => sceneBuilders[name] = builder;
@@ -94,6 +96,7 @@ namespace UnityEngine
         /// <summary>One frame: Start, FixedUpdate, the physics step, Update, coroutines, then destroys and scene activation.</summary>
         public static void Frame()
         {
+            frameCount++;
             Time.time += Time.deltaTime;
             StartPending();
             foreach (var b in Behaviours()) Call(b, "FixedUpdate");
@@ -216,7 +219,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
-            var r = new Routine { owner = owner, body = body };
+            var r = new Routine { owner = owner, body = body, startFrame = frameCount };
             routines.Add(r);
             Advance(r);
             return new Coroutine();
@@ -224,7 +227,7 @@ namespace UnityEngine
 
         static void Step(Routine r)
         {
-            if (!routines.Contains(r)) return;
+            if (!routines.Contains(r) || r.startFrame == frameCount) return;
             if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) { routines.Remove(r); return; }
             var waiting = r.body.Current;
             if (waiting is WWW www && !www.isDone) return;
