@@ -116,6 +116,7 @@ public static class Scenes
         }).ToArray();
         Wire(game, ("ambientSounds", 1));
         Wire(checkpoints);
+        game.UIRaceCountdown.enabled = game.RedCountdownImg.enabled = game.GreenCountdownImg.enabled = false;
         game.introCam.transform.position = new Vector3(0, 30, -60);
         game.introCamMovePoint.position = new Vector3(0, 10, -20);
         game.finishCam.transform.position = new Vector3(20, 15, -20);
