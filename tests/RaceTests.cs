@@ -171,7 +171,7 @@ public class RaceTests : GameTest
     }
 
     [Fact]
-    public void CupAchievementsCountTheirOwnFiveTracks()
+    public void CupAchievementsCountTheirOwnFiveTracksAndFifteenStarsMakeAChampion()
     {
         for (int i = 4; i < 9; i++) App.completedLevel[i] = true;
         StartRace("Desert4", 9);
@@ -182,9 +182,12 @@ public class RaceTests : GameTest
         Assert.True(App.Achiv_completeDesertCup);
         Assert.False(App.Achiv_completeAutumnCup);
         for (int i = 10; i < 14; i++) App.completedLevel[i] = true;
+        App.ownedStars = 14;
         StartRace("Winter5", 15);
         FinishRace();
         Assert.True(App.Achiv_completeWinterCup);
+        Assert.True(App.Achiv_champion);
+        Assert.Contains("Became_A_Champion", log.ToString());
     }
 
     [Fact]
