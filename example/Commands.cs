@@ -20,18 +20,25 @@ public static class Commands
         if (words[0] != "frames") Host.StartPending();
         string name = words.Length > 1 ? words[1] : null;
         string rest = words.Length > 2 ? words[2] : null;
-        switch (words[0])
+        try
         {
-            case "frames": Host.RunFrames(int.Parse(name ?? "1")); break;
-            case "click": Click(name, rest); break;
-            case "buy": Buy(name); break;
-            case "touch": Touch(name); break;
-            case "drag": Pointer(name, rest, true); break;
-            case "release": Pointer(name, null, false); break;
-            case "type": Find(name).GetComponent<InputField>().text = rest ?? ""; break;
-            case "show": Show(name); break;
-            case "quit": return false;
-            default: Console.WriteLine("unknown command: " + words[0]); break;
+            switch (words[0])
+            {
+                case "frames": Host.RunFrames(int.Parse(name ?? "1")); break;
+                case "click": Click(name, rest); break;
+                case "buy": Buy(name); break;
+                case "touch": Touch(name); break;
+                case "drag": Pointer(name, rest, true); break;
+                case "release": Pointer(name, null, false); break;
+                case "type": Find(name).GetComponent<InputField>().text = rest ?? ""; break;
+                case "show": Show(name); break;
+                case "quit": return false;
+                default: Console.WriteLine("unknown command: " + words[0]); break;
+            }
+        }
+        catch (Exception e) when (e is FormatException || e is InvalidCastException || e is NullReferenceException || e is IndexOutOfRangeException)
+        {
+            Console.WriteLine("cannot run '" + line.Trim() + "': " + e.Message);
         }
         return !Host.quitRequested;
     }
