@@ -69,8 +69,7 @@ namespace UnityEngine
         /// <summary>Loads a scene at once: every object not kept goes, then the scene's builder runs.</summary>
         public static void LoadScene(string name)
         {
-            if (!sceneBuilders.TryGetValue(name, out var build))
-                throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+            var build = Builder(name);
             foreach (var go in sceneObjects.ToList())
                 if (!kept.Contains(go) && go.transform.parent == null) MarkDestroyed(go);
             sceneObjects.RemoveAll(g => g.destroyed);
@@ -79,10 +78,13 @@ namespace UnityEngine
             build();
         }
 
+        /// <summary>The builder of a scene; an unknown name is an error, as in Unity.</summary>
+        static Action Builder(string name) => sceneBuilders.TryGetValue(name, out var build) ? build
+            : throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+
         internal static AsyncOperation LoadSceneAsync(string name)
         {
-            if (!sceneBuilders.ContainsKey(name))
-                throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+            Builder(name);
             var op = new AsyncOperation(name);
             loads.Add(op);
             return op;
@@ -122,7 +124,8 @@ namespace UnityEngine
             foreach (var o in destroyQueue.ToList())
             {
                 if (o is GameObject go) MarkDestroyed(go);
-                else if (o is Component c && !(c is Transform))
+                else if (o is Transform) continue;
+                else if (o is Component c)
                 {
                     c.gameObject.components.Remove(c);
                     c.destroyed = true;
