@@ -53,7 +53,7 @@ public static class Commands
             return;
         }
         var script = Host.Live().SelectMany(g => g.GetComponents<MonoBehaviour>()).FirstOrDefault(c => c.enabled && c.GetType().Name == parts[0]);
-        var method = script?.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == (argument == null ? 0 : 1));
+        var method = script?.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && !m.ContainsGenericParameters && m.GetParameters().Length == (argument == null ? 0 : 1));
         if (method == null)
         {
             Console.WriteLine("no active " + target + (argument == null ? "()" : "(arg)"));
@@ -104,13 +104,18 @@ public static class Commands
         return found;
     }
 
-    /// <summary>Every active Text as "name = text", or one object's state.</summary>
+    /// <summary>Every active Text as "name = text", the screen settings, or one object's state.</summary>
     static void Show(string name)
     {
         if (name == null)
         {
             foreach (var go in Host.Live().Where(g => g.GetComponent<Text>() != null))
                 Console.WriteLine(go.name + " = " + go.GetComponent<Text>().text);
+            return;
+        }
+        if (name == "Screen")
+        {
+            Console.WriteLine("Screen: " + Screen.width + "x" + Screen.height + ", " + Application.targetFrameRate + " fps");
             return;
         }
         var target = Find(name);
@@ -122,6 +127,7 @@ public static class Commands
         var toggle = target.GetComponent<Toggle>();
         if (toggle != null) state += ", " + (toggle.isOn ? "on" : "off");
         var image = target.GetComponent<Image>();
+        if (image != null) state += ", alpha " + image.color.a.ToString("0.00", CultureInfo.InvariantCulture);
         if (image != null && image.sprite != null) state += ", sprite " + image.sprite.rect.width + "x" + image.sprite.rect.height;
         var animator = target.GetComponent<Animator>();
         if (animator != null) state += ", state " + animator.stateName;

@@ -620,7 +620,7 @@ public class MainMenu : MonoBehaviour
         if (Social.localUser.authenticated && OwnedCarsCount >= 8) _GPG.AddAchievement("ACHIEVEMENT_ID_GOOD_PURCHASE");
 
         //" Чемпион! "
-        if (App.Achiv_champion && Social.localUser.authenticated) _GPG.AddAchievement("ACHIEVEMENT_ID_CHAMPION");
+        if (App.Achiv_champion && Social.localUser.authenticated) _GPG.AddAchievement("ACHIEVEMENT_ID_YOU_ARE_CHAMPION");
     }
 
     public void BUY_vipSuccess()

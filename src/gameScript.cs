@@ -474,7 +474,7 @@ public class gameScript : MonoBehaviour {
 	public void ExitButtonDown(string _scene){
 		if(!lockControlUI){
 			lockControlUI = true;
-			App.totalIngameTimeS += Mathf.FloorToInt (_checkPointSystem.raceTimer_s * 1000) + Mathf.FloorToInt (_checkPointSystem.raceTimer_m * 60000);
+			if (raceFinished == false) App.totalIngameTimeS += Mathf.FloorToInt (_checkPointSystem.raceTimer_s * 1000) + Mathf.FloorToInt (_checkPointSystem.raceTimer_m * 60000);
 			App.collectedCoins = 0;
 			App.levelMoneyPrize = 0;
 			_soundManager.GetComponent<SoundManager> ().PlaySound ("Click");
@@ -489,7 +489,7 @@ public class gameScript : MonoBehaviour {
 	public void ExitMainMenuButtonDown(string _scene){
 		if(!lockControlUI){
 			lockControlUI = true;
-			App.totalIngameTimeS += Mathf.FloorToInt (_checkPointSystem.raceTimer_s * 1000) + Mathf.FloorToInt (_checkPointSystem.raceTimer_m * 60000);
+			if (raceFinished == false) App.totalIngameTimeS += Mathf.FloorToInt (_checkPointSystem.raceTimer_s * 1000) + Mathf.FloorToInt (_checkPointSystem.raceTimer_m * 60000);
 			App.collectedCoins = 0;
 			App.levelMoneyPrize = 0;
 			_soundManager.GetComponent<SoundManager> ().PlaySound ("Click");

@@ -93,15 +93,16 @@ public class MainMenuTests : GameTest
     [Fact]
     public void StatisticsShowTimeAsHoursMinutesSecondsCoinsAndRaces()
     {
-        App.totalIngameTimeS = 3723004;
+        App.totalIngameTimeS = 3721004;
         App.totalCoinsEarnedS = 500;
         App.racesFinishedS = 4;
-        SaveAndLoad.SaveGame();
-        Start("MainMenu");
-        Do("click MainMenu.buttonStatistics");
+        StartRace("Autumn1", 1);
+        Do("frames 100");
+        FinishRace();
+        Do("click gameScript.ExitMainMenuButtonDown MainMenu", "frames 102", "click MainMenu.buttonStatistics");
         Assert.Equal("1 h.: 02 m.: 03 s.", TextOf("Txt_loc_STATS_totalingametime_S"));
-        Assert.Equal("500", TextOf("Txt_loc_STATS_totalmoneyearned_S"));
-        Assert.Equal("4", TextOf("Txt_loc_STATS_racesfinished_S"));
+        Assert.Equal("541", TextOf("Txt_loc_STATS_totalmoneyearned_S"));
+        Assert.Equal("5", TextOf("Txt_loc_STATS_racesfinished_S"));
     }
 
     [Fact]
@@ -124,6 +125,7 @@ public class MainMenuTests : GameTest
         System.Environment.SetEnvironmentVariable("PLAY_GAMES_PLAYER", "Alice");
         App.localLevelRecord[0] = 5000;
         App.Achiv_buyFirstCar = true;
+        App.Achiv_champion = true;
         SaveAndLoad.SaveGame();
         Start("MainMenu");
         Do("frames 45");
@@ -133,6 +135,8 @@ public class MainMenuTests : GameTest
         Assert.True(Active("UIGoogleLogOut"));
         Assert.Contains("score 5000 on LEADERBOARD_AUTUMN1", log.ToString());
         Assert.Contains("ACHIEVEMENT_ID_READY_TO_START", log.ToString());
+        Assert.Contains("ACHIEVEMENT_ID_YOU_ARE_CHAMPION", log.ToString());
+        Assert.DoesNotContain("ACHIEVEMENT_ID_CHAMPION", log.ToString());
         Do("click MainMenu.showAllAchievements", "click MainMenu.showAllLeaderboards");
         Assert.Contains("  LEADERBOARD_AUTUMN1: 5000", log.ToString());
         Do("click MainMenu.logoutGoogle");

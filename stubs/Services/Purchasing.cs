@@ -37,7 +37,6 @@ namespace UnityEngine.Purchasing
 
     public class PurchaseEventArgs
     {
-        public Product purchasedProduct { get; internal set; }
     }
 
     public interface IStoreController { ProductCollection products { get; } }

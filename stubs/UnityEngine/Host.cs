@@ -281,7 +281,6 @@ namespace UnityEngine
             map[source.transform] = copy.transform;
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localRotation = source.transform.localRotation;
-            copy.transform.localScale = source.transform.localScale;
             if (source.transform is RectTransform from && copy.transform is RectTransform to)
             {
                 to.sizeDelta = from.sizeDelta;

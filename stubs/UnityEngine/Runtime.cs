@@ -85,10 +85,13 @@ namespace UnityEngine
         readonly Task<byte[]> download;
         Texture2D decoded;
 
-        public WWW(string url)
+        public WWW(string url) { download = Fetch(url); }
+
+        /// <summary>A bad address or a missing file ends as a failed download, not a throw.</summary>
+        static async Task<byte[]> Fetch(string url)
         {
             var uri = new Uri(url);
-            download = uri.IsFile ? File.ReadAllBytesAsync(uri.LocalPath) : new HttpClient().GetByteArrayAsync(uri);
+            return uri.IsFile ? await File.ReadAllBytesAsync(uri.LocalPath) : await new HttpClient().GetByteArrayAsync(uri);
         }
 
         public bool isDone => download.IsCompleted;
