@@ -11,7 +11,7 @@ public class AvatarLoadingTest : MonoBehaviour
         /// </summary>
         IEnumerator Start()
         {
-    	WWW www = new WWW(url);
+    	using WWW www = new WWW(url);
     	yield return www;
     	img.sprite=Sprite.Create(www.texture, new Rect(0,0,www.texture.width,www.texture.height),new Vector2());
     

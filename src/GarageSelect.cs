@@ -103,6 +103,7 @@ public class GarageSelect : MonoBehaviour
         _GPG = GetComponent<GPG>();
 
         sortCars();
+        selectedCar = App.selectedCar;
         CarInstantiator(App.selectedCar);
     }
 
@@ -581,6 +582,6 @@ public class GarageSelect : MonoBehaviour
             UIBuyButton_off.SetActive(false);
         }
 
-        CarStats(App.selectedCar);
+        CarStats(selectedCar);
     }
 }

@@ -33,9 +33,8 @@ public class JoyControl : MonoBehaviour, IDragHandler, IPointerUpHandler, IPoint
         {
             //转化为相对于控制杆自身大小的坐标
             pos.x /= bgImg.rectTransform.sizeDelta.x;
-            // Maps the local x to -1..1 for a left-edge or centred pivot; with the pivot at the
-            // right edge the local x is negative, so it is shifted by +1 instead.
-            float x = bgImg.rectTransform.pivot.x == 1 ? pos.x * 2 + 1 : pos.x * 2 - 1;
+            // Shifting by the pivot measures x from the left edge, so any pivot maps to -1..1.
+            float x = (pos.x + bgImg.rectTransform.pivot.x) * 2 - 1;
             //pivot指控制杆的中心点
             InputDirection = new Vector3(x, 0, 0);
             InputDirection = (InputDirection.magnitude > 1) ? InputDirection.normalized : InputDirection;

@@ -51,7 +51,7 @@ public class SaveAndLoad
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new PlayerDataBinder();
 			//Create a FileStream variable that will hold the info from the saved file, (Open its value) from the savedGame.gd file, to do this we need to open the file, to do this we need to specify the fileMode, we do this with FileMode.Open
-			FileStream file = File.Open(Application.persistentDataPath + "/savedGame.gd", FileMode.Open);
+			using FileStream file = File.Open(Application.persistentDataPath + "/savedGame.gd", FileMode.Open);
 			//Assign to data the info that was serialized to the file
 			//Deserialize... recover values from a file and assign them to a variable.
 			data = (PlayerData)bf.Deserialize(file);

@@ -85,7 +85,7 @@ public class simpleCarAudio : MonoBehaviour {
         if(m_CarController.isPaused){
 
             StopSound();
-
+            return;
         }
 
 

@@ -35,6 +35,9 @@ public class GarageTests : GameTest
         Assert.Equal("WingLander2200", TextOf("UICarName"));
         Assert.True(Active("UIRaceButton"));
         Assert.NotNull(GameObject.Find("WingLander2200(Clone)"));
+        Environment.SetEnvironmentVariable("ADS_RESULT", "Finished");
+        Do("click GarageSelect.showADS", "click GarageSelect.returnAfterADS");
+        Assert.Equal("StatPoint1", Obj("UISpeedStats[1]").GetComponent<Animator>().stateName);
     }
 
     [Fact]
@@ -113,6 +116,7 @@ public class GarageTests : GameTest
         Do("click GarageSelect.returnAfterADS");
         Assert.True(Active("UIGarage"));
         Assert.False(Active("UIADSReward"));
+        Assert.Equal("StatPoint1", Obj("UISpeedStats[0]").GetComponent<Animator>().stateName);
     }
 
     [Fact]

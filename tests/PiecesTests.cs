@@ -29,7 +29,7 @@ public class PiecesTests : GameTest
         Environment.SetEnvironmentVariable("AVATAR_URL", new Uri(picture).AbsoluteUri);
         Start("AvatarLoadingTest");
         var image = Obj("img").GetComponent<Image>();
-        for (int i = 0; i < 500 && image.sprite == null; i++) Do("frames 1");
+        for (int i = 0; i < 500 && image.sprite == null; i++) { Do("frames 1"); System.Threading.Thread.Sleep(10); }
         Assert.Equal(3f, image.sprite.rect.width);
         Assert.Equal(2f, image.sprite.rect.height);
     }
@@ -49,6 +49,9 @@ public class PiecesTests : GameTest
         Assert.Equal(340f, Obj("Wheel").transform.eulerAngles.z, 3);
         Do("release Joystick", "frames 1");
         Assert.Equal(0f, car.GetComponent<simpleCarController>().wheelsCollider[0].steerAngle);
+        ((RectTransform)Obj("Joystick").transform).pivot = new Vector2(0.5f, 0.5f);
+        Do("drag Joystick 100 100", "frames 1");
+        Assert.Equal(0f, car.GetComponent<simpleCarController>().dir.x);
     }
 
     [Fact]

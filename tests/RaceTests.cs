@@ -199,11 +199,15 @@ public class RaceTests : GameTest
         Assert.True(Controller.isPaused);
         Assert.True(Car.GetComponent<Rigidbody>().isKinematic);
         Assert.False(Obj("ambientSounds[0]").GetComponent<AudioSource>().isPlaying);
+        Do("frames 2");
+        Assert.Empty(Car.GetComponents<AudioSource>());
         Do("click gameScript.ResumeButtonDown");
         Assert.False(Active("UIPAUSE_container"));
         Assert.False(Controller.isPaused);
         Assert.True(Controller.GetComponent<Rigidbody>().velocity.z > 0);
         Assert.True(Obj("ambientSounds[0]").GetComponent<AudioSource>().isPlaying);
+        Do("frames 1");
+        Assert.Contains(Car.GetComponents<AudioSource>(), source => source.isPlaying);
     }
 
     [Fact]

@@ -80,19 +80,23 @@ namespace UnityEngine
     }
 
     /// <summary>Reads a file:// or http:// address in the background; a coroutine that yields it waits until it is done.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
+        readonly HttpClient client = new HttpClient();
         readonly Task<byte[]> download;
         Texture2D decoded;
 
         public WWW(string url) { download = Fetch(url); }
 
         /// <summary>A bad address or a missing file ends as a failed download, not a throw.</summary>
-        static async Task<byte[]> Fetch(string url)
+        async Task<byte[]> Fetch(string url)
         {
             var uri = new Uri(url);
-            return uri.IsFile ? await File.ReadAllBytesAsync(uri.LocalPath) : await new HttpClient().GetByteArrayAsync(uri);
+            return uri.IsFile ? await File.ReadAllBytesAsync(uri.LocalPath) : await client.GetByteArrayAsync(uri);
         }
+
+        /// <summary>Releases the connection; the texture already read stays usable.</summary>
+        public void Dispose() => client.Dispose();
 
         public bool isDone => download.IsCompleted;
 
