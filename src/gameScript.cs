@@ -52,7 +52,7 @@ public class gameScript : MonoBehaviour {
 	public Transform introCamMovePoint;
 	public Transform introCamRotatePoint;
 	public float introCamSpeed;
-	[TooltipAttribute("Race, Trial")]
+	[Tooltip("Race, Trial")]
 	public string raceType = "Race";
 
 	//level information
@@ -545,11 +545,7 @@ public class gameScript : MonoBehaviour {
 	}
 
 	public void sendScoreGoogle(int _v){
-		string _str = _v.ToString ();
-		// The int is converted through a string to long for the leaderboard call; values stay
-		// within int range.
-		long _l = System.Convert.ToInt32 (_str);
-		_GPG.sendRecord (_l, UILeaderboardDebugText);
+		_GPG.sendRecord (_v, UILeaderboardDebugText);
 	}
 
 	/// <summary>
@@ -588,10 +584,10 @@ public class gameScript : MonoBehaviour {
 		int _moneyEarned = 0; //with bonus
 
 		//Mark level as done earlier
-		int _levelNumberm = App.selectedLevel - 1;
-		if (!App.completedLevel [_levelNumberm]) {
+		int _levelIndex = App.selectedLevel - 1;
+		if (!App.completedLevel [_levelIndex]) {
 			App.completedLevels++;
-			App.completedLevel [_levelNumberm] = true;
+			App.completedLevel [_levelIndex] = true;
 		}
 
 		float _timeStar = levelStarTimeS + levelStarTimeM * 60;
@@ -601,10 +597,10 @@ public class gameScript : MonoBehaviour {
 
 		// The star and its stars count are awarded only on the first qualifying finish; later
 		// qualifying runs still earn the bonus money.
-		if(!App.gotStarForLevel[_levelNumberm] && _timeFinished <= _timeStar){
-			App.ownedStars += App.starsForLevel[_levelNumberm];
+		if(!App.gotStarForLevel[_levelIndex] && _timeFinished <= _timeStar){
+			App.ownedStars += App.starsForLevel[_levelIndex];
 			//count earned stars for level
-			App.gotStarForLevel [_levelNumberm] = true;
+			App.gotStarForLevel [_levelIndex] = true;
 			raceFinishedGotStar = true;
 
 			//calculate bonus money
@@ -642,9 +638,9 @@ public class gameScript : MonoBehaviour {
 		}
 
 		// Zero means no record yet, so any finish time replaces it.
-		if (App.localLevelRecord [_levelNumberm] == 0 ||
-			App.localLevelRecord [_levelNumberm] > _miliTime) {
-			App.localLevelRecord [_levelNumberm] = _miliTime;
+		if (App.localLevelRecord [_levelIndex] == 0 ||
+			App.localLevelRecord [_levelIndex] > _miliTime) {
+			App.localLevelRecord [_levelIndex] = _miliTime;
 			UINEWRECORD_container.SetActive(true);
 		}
 
@@ -662,7 +658,7 @@ public class gameScript : MonoBehaviour {
 			_GPG.AddAchievementInc ("ACHIEVEMENT_ID_MASTER_OF_RACES", _moneyEarned);
 		}
 
-		checkAvhieves ();
+		checkAchievements ();
 
 		Analytics.CustomEvent("Level_complete", new Dictionary<string, object>
         {
@@ -671,7 +667,7 @@ public class gameScript : MonoBehaviour {
         });
 	}
 
-	void checkAvhieves(){
+	void checkAchievements(){
 		//Achiv_completeAutumnCup
 		if(!App.Achiv_completeAutumnCup){
 			int _levelCounter = 0;
@@ -844,9 +840,6 @@ public class gameScript : MonoBehaviour {
 
 		while (!ao.isDone)
 		{
-			// [0, 0.9] > [0, 1]
-			float progress = Mathf.Clamp01 (ao.progress / 0.9f);
-
 			// Loading completed
 			if (ao.progress == 0.9f)
 			{
