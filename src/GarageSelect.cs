@@ -184,7 +184,6 @@ public class GarageSelect : MonoBehaviour
             else
             {
                 UIGarage.SetActive(true);
-                UIGarage.SetActive(true);
                 CarStats(App.selectedCar);
                 CarPrice(App.selectedCar);
             }
@@ -389,7 +388,7 @@ public class GarageSelect : MonoBehaviour
         }
 
         UICarName.text = App.selectedCarName;
-        UICarInfo.text = Localizations.getTranslation((App.selectedCarName).ToString());
+        UICarInfo.text = Localizations.getTranslation(App.selectedCarName);
     }
 
     void CarPrice(int _car)

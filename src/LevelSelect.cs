@@ -338,15 +338,14 @@ void LevelsOpenClose(int _startLevelNumber, GameObject[] _UIOpenedLevels, GameOb
 		if (App.localLevelRecord[num] != 0) {
 			_UIRecordLevels[i].SetActive(true);
 			int value = App.localLevelRecord[num];
-			// Records are stored as whole milliseconds, and integer division drops the remainder
-			// before flooring. Example: 83456 gives 1 minute, 23 seconds and 456 milliseconds,
-			// shown as "1:23.456".
-			int mim = Mathf.FloorToInt(value / 60000);
-			value -= Mathf.FloorToInt(mim * 60000);
-			int sec = Mathf.FloorToInt(value / 1000);
-			value -= Mathf.FloorToInt(sec * 1000);
+			// Records are stored as whole milliseconds. Example: 83456 gives 1 minute, 23 seconds
+			// and 456 milliseconds, shown as "1:23.456".
+			int min = value / 60000;
+			value -= min * 60000;
+			int sec = value / 1000;
+			value -= sec * 1000;
 			int msec = value;
-			_UIRecordLevels[i].GetComponentInChildren<Text>().text = mim + ":" + sec.ToString("D2") + "." + msec.ToString("000");
+			_UIRecordLevels[i].GetComponentInChildren<Text>().text = min + ":" + sec.ToString("D2") + "." + msec.ToString("000");
 		} else {
 			_UIRecordLevels[i].SetActive(false);
 		}

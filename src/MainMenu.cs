@@ -427,7 +427,7 @@ public class MainMenu : MonoBehaviour
             int IGT_hours, IGT_minutes, IGT_seconds;
 
             IGT_hours = App.totalIngameTimeS/3600000;
-            IGT_minutes = (App.totalIngameTimeS) / 60000;
+            IGT_minutes = App.totalIngameTimeS / 60000;
             if (IGT_minutes >= 60)
             {
                 int m = IGT_minutes / 60;
@@ -440,7 +440,7 @@ public class MainMenu : MonoBehaviour
                 IGT_seconds -= s*60;
             }
 
-            Txt_loc_STATS_totalingametime_S.text = IGT_hours.ToString("0") + " h.: " + IGT_minutes.ToString("00") + " m.: " + Mathf.FloorToInt(IGT_seconds).ToString("00") + " s.";
+            Txt_loc_STATS_totalingametime_S.text = IGT_hours.ToString("0") + " h.: " + IGT_minutes.ToString("00") + " m.: " + IGT_seconds.ToString("00") + " s.";
             Txt_loc_STATS_totalmoneyearned_S.text = App.totalCoinsEarnedS.ToString();
             Txt_loc_STATS_racesfinished_S.text = App.racesFinishedS.ToString();
         }
@@ -673,7 +673,7 @@ public class MainMenu : MonoBehaviour
 
             //------ Achievements -----
             int earnedCoins = 1000;
-            App.totalCoinsEarnedS += 1000;
+            App.totalCoinsEarnedS += earnedCoins;
             if (Social.localUser.authenticated) _GPG.AddAchievementInc("ACHIEVEMENT_ID_RICH", earnedCoins); // Достижение "Богатей" (увеличивается при каждом заработке монет)
             //-----
 
