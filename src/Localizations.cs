@@ -7,11 +7,6 @@ using UnityEngine.UI;
 /// </summary>
 public class Localizations {
 
-	/// <summary>
-	/// Not read or written by any code in this class.
-	/// </summary>
-	private static Dictionary<string, int> ol;
-
 	public Localizations () {
 	
 	}
